@@ -1,5 +1,6 @@
 using BranoLix.Exceptions;
 using BranoLix.Resources;
+using DotCMIS;
 using DotCMIS.Client;
 using DotCMIS.Client.Impl;
 using DotCMIS.Exceptions;

@@ -166,7 +166,7 @@ namespace BranoLix.UI.Forms
 
                     SetProxyAppConfigSettings();
                     
-                    DortaRexExceptionService.MessageBoxService.Show(MessageType.OK, UILabels.ProxyRestart);
+                    DortaRexExceptionService.MessageBoxService.Show(MessageType.Info, UILabels.ProxyRestart);
                     
                     // Reached only after the config file was written and the restart message
                     // shown; on invalid input the dialog stays open.

@@ -1,6 +1,7 @@
 using alraRa.Attributes;
 using alraRa.Attributes.Message;
 using System.Windows.Forms;
+using static alraRa.Resources.Messages;
 
 namespace alraRa.Constants.Messages {
 
