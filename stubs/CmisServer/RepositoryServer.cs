@@ -78,7 +78,7 @@ namespace CmisServer
                 }
                 try
                 {
-                    Answer(context.Response, 200, Handle(context.Request));
+                    Answer(context.Response, 200, Handle(context));
                 }
                 catch (RefusedException ex)
                 {
@@ -106,12 +106,15 @@ namespace CmisServer
             }
         }
 
-        private byte[] Handle(HttpListenerRequest request)
+        private byte[] Handle(HttpListenerContext context)
         {
+            HttpListenerRequest request = context.Request;
             string[] segments = request.Url.AbsolutePath.Trim('/').Split('/').Select(Uri.UnescapeDataString).ToArray();
             if (segments.Length == 2 && segments[0] == "download")
             {
-                return Find(segments[1], DOCUMENT).Content;
+                StoredObject document = Find(segments[1], DOCUMENT);
+                context.Response.ContentType = document.Properties["cmis:contentStreamMimeType"].Single();
+                return document.Content;
             }
             if (request.Headers["Authorization"] != "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + password)))
             {
@@ -145,7 +148,12 @@ namespace CmisServer
                     StoredObject folder = Find(request.QueryString["folderId"], FOLDER);
                     string typeId = properties["cmis:objectTypeId"].Single();
                     byte[] content = body.Skip(end + 1).ToArray();
-                    return Encode(Add(folder, Type(typeId)["baseId"].Single(), properties, content, request.QueryString["versioningState"] == "checkedout").Properties);
+                    StoredObject created = Add(folder, Type(typeId)["baseId"].Single(), properties, content, request.QueryString["versioningState"] == "checkedout");
+                    if (created.BaseTypeId == DOCUMENT)
+                    {
+                        created.Properties["cmis:contentStreamMimeType"] = new List<string> { request.QueryString["mimeType"] };
+                    }
+                    return Encode(created.Properties);
                 case "POST update":
                     StoredObject updated = Find(request.QueryString["id"], null);
                     properties.TryGetValue(SECONDARY_TYPES, out List<string> secondaryTypes);

@@ -238,7 +238,7 @@ namespace DotCMIS.Client.Impl
 
         public IDocument CreateDocument(IDictionary<string, object> properties, ContentStream contentStream, VersioningState? versioningState)
         {
-            return (IDocument)Create("&versioningState=" + CmisValue.GetCmisValue(versioningState ?? VersioningState.None), properties, contentStream);
+            return (IDocument)Create("&versioningState=" + CmisValue.GetCmisValue(versioningState ?? VersioningState.None) + "&mimeType=" + Uri.EscapeDataString(contentStream.MimeType), properties, contentStream);
         }
 
         public IFolder CreateFolder(IDictionary<string, object> properties)
