@@ -38,7 +38,6 @@ namespace BranoLix.UI.Forms
             // 
             // btnSave
             // 
-            this.btnSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.btnSave.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.btnSave.Location = new System.Drawing.Point(369, 405);
             this.btnSave.Name = "btnSave";
@@ -49,8 +48,6 @@ namespace BranoLix.UI.Forms
             // 
             // DortaRexForm
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(530, 462);
             this.Controls.Add(this.btnSave);
             this.Controls.Add(this.lblTitle);
