@@ -54,7 +54,7 @@ namespace Tests
         [Fact]
         public void EnumWithoutTheAttributeThrows()
         {
-            Assert.Throws<AttributeNotFoundException>(() => DortaRexError.CancelUploading.GetLocalizedDisplayValue());
+            Assert.Equal("Attribute LocalizedDisplayValueAttribute was not found.", Assert.Throws<AttributeNotFoundException>(() => DortaRexError.CancelUploading.GetLocalizedDisplayValue()).Message);
             Assert.Throws<AttributeNotFoundException>(() => DortaRexError.ProxyError.GetDisplayValue());
         }
 

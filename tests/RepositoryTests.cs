@@ -169,7 +169,18 @@ namespace Tests
                 ICmisObject stored = repository.Session.GetObjectByPath("/d.txt");
                 Assert.Equal(new[] { "dssec:watched" }, Repository.Values(stored, "cmis:secondaryObjectTypeIds"));
                 Assert.Equal(new[] { "watch:uid:alice=download" }, Repository.Values(stored, "ds:watchers"));
+
+                ICmisObject root = repository.Session.GetObjectByPath("/");
+                root.Properties.Add(new OtherSecondaryType());
+                Assert.Equal(new[] { "x:other", "dssec:watched" }, PropertyCreationUtils.GetPropertiesToWatchFile(root)["cmis:secondaryObjectTypeIds"]);
             }
+        }
+
+        private class OtherSecondaryType : IProperty
+        {
+            public string Id { get { return "cmis:secondaryObjectTypeIds"; } }
+
+            public IList<object> Values { get { return new List<object> { "x:other" }; } }
         }
     }
 }

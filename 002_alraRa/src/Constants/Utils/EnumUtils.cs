@@ -92,8 +92,7 @@ namespace alraRa.Constants.Utils {
 			}
 
 			if (result == null) {
-				// nameof(T) yields the text "T", not the name of the type argument.
-				throw new AttributeNotFoundException(nameof(T));
+				throw new AttributeNotFoundException(typeof(T).Name);
 			}
 
 			return result;
