@@ -9,6 +9,11 @@ namespace alraRa.Attributes {
 	public class DisplayValueAttribute : Attribute {
 
 		/// <summary>
+		/// Отображаемая строка
+		/// </summary>
+		private readonly string value;
+
+		/// <summary>
 		/// Конструктор для производных атрибутов
 		/// </summary>
 		protected DisplayValueAttribute() {
@@ -21,11 +26,6 @@ namespace alraRa.Attributes {
 		public DisplayValueAttribute(string value) {
 			this.value = value;
 		}
-
-		/// <summary>
-		/// Отображаемая строка
-		/// </summary>
-		private readonly string value;
 
 		/// <summary>
 		/// Отображаемая строка
