@@ -46,7 +46,7 @@ namespace CmisServer
             {
                 baseTypes.Add(WATCHED, "cmis:secondary");
             }
-            Add(null, FOLDER, new Dictionary<string, List<string>> { { "cmis:name", new List<string> { string.Empty } } }, null);
+            Add(null, FOLDER, new Dictionary<string, List<string>> { { "cmis:name", new List<string> { string.Empty } } }, null, false, null);
             listener.Prefixes.Add(string.Format(CultureInfo.InvariantCulture, "http://127.0.0.1:{0}/", port));
         }
 
@@ -148,12 +148,7 @@ namespace CmisServer
                     StoredObject folder = Find(request.QueryString["folderId"], FOLDER);
                     string typeId = properties["cmis:objectTypeId"].Single();
                     byte[] content = body.Skip(end + 1).ToArray();
-                    StoredObject created = Add(folder, Type(typeId)["baseId"].Single(), properties, content, request.QueryString["versioningState"] == "checkedout");
-                    if (created.BaseTypeId == DOCUMENT)
-                    {
-                        created.Properties["cmis:contentStreamMimeType"] = new List<string> { request.QueryString["mimeType"] };
-                    }
-                    return Encode(created.Properties);
+                    return Encode(Add(folder, Type(typeId)["baseId"].Single(), properties, content, request.QueryString["versioningState"] == "checkedout", request.QueryString["mimeType"]).Properties);
                 case "POST update":
                     StoredObject updated = Find(request.QueryString["id"], null);
                     properties.TryGetValue(SECONDARY_TYPES, out List<string> secondaryTypes);
@@ -184,7 +179,7 @@ namespace CmisServer
             };
         }
 
-        private StoredObject Add(StoredObject folder, string baseTypeId, Dictionary<string, List<string>> properties, byte[] content, bool checkedOut = false)
+        private StoredObject Add(StoredObject folder, string baseTypeId, Dictionary<string, List<string>> properties, byte[] content, bool checkedOut, string mimeType)
         {
             string name = properties["cmis:name"].Single();
             if (baseTypeId == "cmis:secondary")
@@ -209,6 +204,7 @@ namespace CmisServer
             {
                 properties["cmis:contentStreamLength"] = new List<string> { content.Length.ToString(CultureInfo.InvariantCulture) };
                 properties["cmis:isVersionSeriesCheckedOut"] = new List<string> { checkedOut.ToString() };
+                properties["cmis:contentStreamMimeType"] = new List<string> { mimeType };
             }
             objects.Add(id, created);
             return created;
