@@ -68,11 +68,12 @@ namespace Tests
         }
 
         [Fact]
-        public void VersionStringIsUnifiedToThreeParts()
+        public void VersionStringIsUnifiedToTheRequestedParts()
         {
             Assert.Equal("1.2.0", StringUtils.ToVersionStringUnified("1.2", 3));
             Assert.Equal("1.2.3", StringUtils.ToVersionStringUnified("1.2.3.4", 3));
-            Assert.Throws<FormatException>(() => StringUtils.ToVersionStringUnified("1", 2));
+            Assert.Equal("1.2.3.0", StringUtils.ToVersionStringUnified("1.2.3", 4));
+            Assert.Equal("1.0", StringUtils.ToVersionStringUnified("1", 2));
         }
 
         [Fact]

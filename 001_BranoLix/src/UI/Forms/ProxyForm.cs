@@ -316,7 +316,7 @@ namespace BranoLix.UI.Forms
             config.Save(ConfigurationSaveMode.Modified);
             // Drops the cached defaultProxy section so a later read in this process parses the
             // file again; the message shown after saving still asks the user to restart.
-            ConfigurationManager.RefreshSection(DEFAULT_PROXY_TAG);
+            ConfigurationManager.RefreshSection(DEFAULT_PROXY_TAG.TrimStart('/'));
         }
 
         private void SetXmlToProxyAutoDetect(XmlDocument xmlDoc)

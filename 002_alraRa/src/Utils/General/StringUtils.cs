@@ -36,16 +36,13 @@ namespace alraRa.Utils.General {
 		/// <param name="digitCount">Требуемое количество разрядов</param>
 		/// <returns>Приведение версии (xx.xx.xx --> xx.xx.xx.xx)</returns>
 		public static string ToVersionStringUnified(string versionString, int digitCount) {
-			// Every dot-separated part is kept, so "1.2" with digitCount 3 becomes "1.2.0"; the
-			// format string only uses the first three parts, so any part beyond the third is
-			// dropped from the result.
+			// Missing parts are padded with zeros, so "1.2" with digitCount 3 becomes "1.2.0"; any
+			// part beyond digitCount is dropped from the result.
 			List<string> digits = new List<string>(versionString.Split(DOT));
 			while (digits.Count < digitCount) {
 				digits.Add(ZERO);
 			}
-			// Fewer than three parts after padding makes string.Format throw FormatException, for
-			// example "1" with digitCount 2.
-			return string.Format(THREE_DIGIT_VERSION, digits.ToArray());
+			return string.Join(DOT.ToString(), digits.Take(digitCount));
 		}
 	}
 }
