@@ -20,11 +20,6 @@ namespace alraRa.Utils.General {
 		private const char DOT = '.';
 
 		/// <summary>
-		/// Строка для создания версии из трех разрядных чисел
-		/// </summary>
-		private const string THREE_DIGIT_VERSION = "{0}.{1}.{2}";
-
-		/// <summary>
 		/// Строка "0"
 		/// </summary>
 		private const string ZERO = "0";
