@@ -194,7 +194,7 @@ namespace BranoLix.UI.Forms
                 {
                     if (cbProvideCredentials.Checked)
                     {
-                        if (UserNameAndPassowrdGiven())
+                        if (UserNameAndPasswordGiven())
                         {
                             saveAllowed = true;
                         }
@@ -264,7 +264,7 @@ namespace BranoLix.UI.Forms
             return valueCheck;
         }
 
-        private bool UserNameAndPassowrdGiven()
+        private bool UserNameAndPasswordGiven()
         {
             var valueCheck = true;
             if (string.IsNullOrEmpty(tbProxyUserName.Text) && string.IsNullOrEmpty(tbProxyPassword.Text))
