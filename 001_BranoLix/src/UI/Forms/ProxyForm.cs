@@ -56,7 +56,7 @@ namespace BranoLix.UI.Forms
 
             // Hooked before the fields are filled; filling them raises CheckedChanged handlers,
             // which only touch control state and not the session settings.
-            FormClosing += ConnectionForm_FormClosing;
+            FormClosing += ProxyForm_FormClosing;
 
             // Snapshot of the session proxy settings taken when the form opens, restored by
             // SetOrigin if the dialog is cancelled.
@@ -106,7 +106,7 @@ namespace BranoLix.UI.Forms
             }
         }
 
-        private void ConnectionForm_FormClosing(object sender, FormClosingEventArgs e)
+        private void ProxyForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Restores only on Cancel; after a successful Save, DialogResult is OK and the new
             // values stay.
