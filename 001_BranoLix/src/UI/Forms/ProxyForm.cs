@@ -252,11 +252,11 @@ namespace BranoLix.UI.Forms
         private bool IsProxyPortValid()
         {
             var valueCheck = true;
-            int temp;
+            int port;
             // Accepts 1 to 65535; "0", "65536" or a number beyond Int32 range fail. TryParse uses
             // the current culture, which the constructor set from the UI culture, so for example a
             // leading "+" passes.
-            if (!Int32.TryParse(tbProxyPort.Text, out temp) || temp < 1 || temp > 65535)
+            if (!Int32.TryParse(tbProxyPort.Text, out port) || port < 1 || port > 65535)
             {
                 lblError.Text = UILabels.ProvideValidProxyPort;
                 valueCheck = false;
