@@ -20,16 +20,12 @@ namespace alraRa.Constants.Utils {
 		public static string GetDisplayValue<T>(this Enum value)
 					where T : DisplayValueAttribute {
 
-			string result = string.Empty;
-
 			// GetCustomAttributes returns attributes derived from T as well, so both display
 			// attributes can be on the list here.
 			var attrs = GetCustomAttributes<T>(value);
 
 			// Получаем базовый тип атрибута
-			result = GetBaseAttribute(attrs).Value;
-
-			return result;
+			return GetBaseAttribute(attrs).Value;
 		}
 
 		/// <summary>
@@ -133,8 +129,7 @@ namespace alraRa.Constants.Utils {
 			// Looking up the field by ToString needs a single named member; a combined flags value
 			// or an undefined number finds no field, so fieldInfo is null.
 			var fieldInfo = value.GetType().GetField(value.ToString());
-			var attribs = fieldInfo.GetCustomAttributes<T>();
-			return attribs as T[];
+			return fieldInfo.GetCustomAttributes<T>() as T[];
 		}
 	}
 }
